@@ -1,0 +1,9 @@
+namespace mobileControl.Model
+{
+    /// <summary>
+    /// States of a judge's marking device; StartNoData is zero, the default before anything is
+    /// loaded.
+    /// </summary>
+    public enum DeviceStates { StartNoData, StartDataLoaded, StartRelease, StartOldData, MarkingFinal, FinalAllPlacesSet, FinalDanceConfirmed, MarkingQualification, QualfificationHelpmarks, LanguageSelection, Message, Signature, CompleteMarking };
+
+}

@@ -1,0 +1,28 @@
+using com.obvevo.XD_Server;
+using mobileControl.Helper;
+using System;
+using System.Collections.Generic;
+
+namespace MobileControlLib.EjudgeMessages
+{
+    public class SignatureMessage : EjudgeMessage
+    {
+        public IList<Tuple<double, double, double, double>> Coordinates { get; set; }
+
+        public SignatureMessage(TMQeJSMsg Message) : base(Message)
+        {
+            var value = Message.MsgData;
+            var parts = mobileControl.Helper.TpsHelper.TPSSplitter(value);
+            Coordinates = new List<Tuple<double, double, double, double>>();
+
+            for (int i = 3; i < parts.Length; ++i)
+            {
+                var coords = mobileControl.Helper.TpsHelper.TPSSplitter(parts[i]);
+                if (coords.Length > 3)
+                {
+                    Coordinates.Add(new Tuple<double, double, double, double>(double.Parse(coords[0]), double.Parse(coords[1]), double.Parse(coords[2]), double.Parse(coords[3])));
+                }
+            }
+        }
+    }
+}
