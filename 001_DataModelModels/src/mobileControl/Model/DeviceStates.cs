@@ -4,6 +4,6 @@ namespace mobileControl.Model
     /// States of a judge's marking device; StartNoData is zero, the default before anything is
     /// loaded.
     /// </summary>
-    public enum DeviceStates { StartNoData, StartDataLoaded, StartRelease, StartOldData, MarkingFinal, FinalAllPlacesSet, FinalDanceConfirmed, MarkingQualification, QualfificationHelpmarks, LanguageSelection, Message, Signature, CompleteMarking };
+    public enum DeviceStates { StartNoData, StartDataLoaded, StartRelease, StartOldData, MarkingFinal, FinalAllPlacesSet, FinalDanceConfirmed, MarkingQualification, QualfificationHelpmarks, LanguageSelection, Message, Signature, CompleteMarking, MarkingActive, MarkingSuspended, MarkingCanceled, MarkingCompleted, Logging, MarkingComleted, Offline, NoMarking, MarkingAvailable, MarkingNotAvailible, Info, MarkingPreview };
 
 }

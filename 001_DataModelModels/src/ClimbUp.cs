@@ -1,0 +1,7 @@
+namespace DataModel.Models
+{
+    public class ClimbUp
+    {
+        public int Id { get; set; }
+    }
+}

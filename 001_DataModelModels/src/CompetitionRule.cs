@@ -1,0 +1,7 @@
+namespace DataModel.Models
+{
+    public class CompetitionRule
+    {
+        public int Id { get; set; }
+    }
+}

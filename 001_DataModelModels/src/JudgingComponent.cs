@@ -1,0 +1,7 @@
+namespace DataModel.Models
+{
+    public class JudgingComponent
+    {
+        public int Id { get; set; }
+    }
+}

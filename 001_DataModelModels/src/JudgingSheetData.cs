@@ -1,0 +1,7 @@
+namespace DataModel.Models
+{
+    public class JudgingSheetData
+    {
+        public int Id { get; set; }
+    }
+}

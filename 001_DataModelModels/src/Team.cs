@@ -1,0 +1,7 @@
+namespace DataModel.Models
+{
+    public class Team
+    {
+        public int Id { get; set; }
+    }
+}
