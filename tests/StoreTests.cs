@@ -34,10 +34,10 @@ namespace Tests
             using (var context = NewContext())
             {
                 var workspace = ((IObjectContextAdapter)context).ObjectContext.MetadataWorkspace;
-                var sets = workspace.GetItems<EntityContainer>(DataSpace.CSpace).Single().EntitySets.Select(s => s.Name).ToList();
-                Assert.Contains("Dances", sets);
-                Assert.Contains("Parameters", sets);
-                Assert.Contains("EjudgeDatas", sets);
+                var types = workspace.GetItems<EntityType>(DataSpace.CSpace);
+                var roundCompetition = types.Single(t => t.Name == "Round").NavigationProperties["Competition"];
+                var competitionRounds = types.Single(t => t.Name == "Competition").NavigationProperties["Rounds"];
+                Assert.Same(roundCompetition.RelationshipType, competitionRounds.RelationshipType);
             }
         }
 

@@ -28,6 +28,15 @@ namespace DataModel.Models
         public DbSet<Parameter> Parameters { get; set; }
 
         /// <summary>
+        /// Pairs Round.Competition with Competition.Rounds; CurrentRound is a link of its own.
+        /// </summary>
+        protected override void OnModelCreating(DbModelBuilder modelBuilder)
+        {
+            modelBuilder.Entity<Round>().HasOptional(r => r.Competition).WithMany(c => c.Rounds);
+            modelBuilder.Entity<Competition>().HasOptional(c => c.CurrentRound).WithMany();
+        }
+
+        /// <summary>
         /// Stores the value, serialized as JSON, in the parameter with that name, adding the
         /// parameter when it is missing, and saves.
         /// </summary>

@@ -52,7 +52,8 @@ namespace mobileControl
         }
 
         /// <summary>
-        /// The judge's marks. Called on the HTTP server's threads.
+        /// Blank marks for every couple of the competition, as the program holds no marks. Called on
+        /// the HTTP server's threads.
         /// </summary>
         public string GetMarkingsForJudge(string pin)
         {

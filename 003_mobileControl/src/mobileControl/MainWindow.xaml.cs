@@ -50,8 +50,8 @@ namespace mobileControl
         }
 
         /// <summary>
-        /// Called on the auto-configuration's thread: adds a new device, or updates the address of a
-        /// known one.
+        /// Called on the auto-configuration's thread: adds a new device and links it to the judges of
+        /// the open competitions that name it, or updates the address of a known one.
         /// </summary>
         private void OnDeviceLogon(string deviceName, IPAddress address)
         {
@@ -60,7 +60,12 @@ namespace mobileControl
                 var device = Context.Devices.FirstOrDefault(d => d.Id == deviceName);
                 if (device == null)
                 {
-                    Context.Devices.Add(new Device { Id = deviceName, Address = address.ToString() });
+                    device = new Device { Id = deviceName, Address = address.ToString() };
+                    Context.Devices.Add(device);
+                    foreach (var judge in Context.Windows.Values.SelectMany(w => w.Competition.Judges).Where(j => j.DeviceId == deviceName))
+                    {
+                        judge.Device = device;
+                    }
                 }
                 else
                 {

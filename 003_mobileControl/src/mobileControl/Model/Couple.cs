@@ -5,8 +5,8 @@ namespace mobileControl.Model
     public class Couple
     {
         /// <summary>
-        /// A final's couple dances the given dances; a preliminary round's couple gets null, as its
-        /// dances follow from its heats.
+        /// A final's couple is given the dances, a preliminary round's couple null; the dances are
+        /// not kept, as nothing reads them.
         /// </summary>
         public Couple(IEnumerable<Dance> dances)
         {
