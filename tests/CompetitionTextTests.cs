@@ -52,6 +52,8 @@ namespace Tests
             competition.Participants.Add(new Participant());
             competition.Participants.Add(new Participant { State = CoupleState.Missing });
             Assert.Equal("3 / 2", competition.Statistic);
+            competition.Participants = new[] { new Participant() };
+            Assert.Equal("1 / 1", competition.Statistic);
 
             competition.NumberCouplesRegistered = 12;
             competition.NumberParticipantsDancing = 10;

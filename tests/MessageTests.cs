@@ -58,6 +58,10 @@ namespace Tests
             var message = Assert.IsType<SignatureMessage>(Parse(31, "a;b;c;\"1;2;3;4\";\"5;6\";\"7;8;9;10\""));
             Assert.Equal(2, message.Coordinates.Count);
             Assert.Equal(System.Tuple.Create(7.0, 8.0, 9.0, 10.0), message.Coordinates[1]);
+
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            message = Assert.IsType<SignatureMessage>(Parse(31, "a;b;c;\"1.5;2;3;4.25\""));
+            Assert.Equal(System.Tuple.Create(1.5, 2.0, 3.0, 4.25), message.Coordinates[0]);
         }
 
         [Fact]

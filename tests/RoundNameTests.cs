@@ -73,6 +73,9 @@ namespace Tests
             Assert.Equal(new[] { "1", "R", "2", "F" }, rounds.Select(r => r.WdsfName));
             Assert.Equal(new[] { "1", "2", "3" }, Rounds(1, 1, 1).Select(r => r.WdsfName));
             Assert.Equal("12_##_40", rounds[0].EjudgeName);
+            rounds[1].IsRedanceRound = false;
+            rounds[1].RoundType = null;
+            Assert.Equal(new[] { "1", "2", "3", "F" }, rounds.Select(r => r.WdsfName));
             Assert.Equal("unknown", new Round().EjudgeName);
         }
     }

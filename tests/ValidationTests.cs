@@ -35,6 +35,7 @@ namespace Tests
             Assert.Equal(new[] { "A", "B" }, holder.Licenses);
             holder.Licenses = new[] { "C", "D", "E" };
             Assert.Equal("C,D,E", holder.LicensesAsString);
+            Assert.Empty(new DtvLicenseHolder().Licenses);
         }
     }
 }

@@ -452,7 +452,8 @@ namespace DataModel.Models
         {
           participants = value;
           // Statistic and NumberParticipantsDancing are computed from the participant list, so
-          // replacing the list raises them. The cached dancing count is left as it is.
+          // replacing the list raises them. The cached dancing count is reset for a recount.
+          numberParticipantsDancing = -1;
           OnPropertyChanged("NumberParticipantsDancing");
           OnPropertyChanged("Statistic");
           OnPropertyChanged("Participants");

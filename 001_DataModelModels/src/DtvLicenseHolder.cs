@@ -32,13 +32,13 @@ namespace DataModel.Models
       
         /// <summary>
         /// Read splits the column and write joins with commas. An empty string reads as one empty
-        /// entry, and a licence containing a comma comes back as two.
+        /// entry, a null column as no entry, and a licence containing a comma comes back as two.
         /// </summary>
         [NotMapped]
         public IEnumerable<string> Licenses
         {
 
-            get { return LicensesAsString.Split(new char[] {','}); }
+            get { return LicensesAsString?.Split(new char[] {','}) ?? new string[0]; }
             set { LicensesAsString = string.Join(",", value); }
         }
     }

@@ -621,13 +621,12 @@ namespace DataModel.Models
         {
             get
             {
-                // Order matters: a redance round is "R" even if its type is final. Unlike Name,
-                // there are no null guards here. RoundType, Competition, its Rounds and every
-                // round's RoundType must be set.
+                // Order matters: a redance round is "R" even if its type is final. Competition and
+                // its Rounds must be set; rounds without a type are skipped, as in the long names.
                 if (IsRedanceRound) return "R";
-                if (RoundType.IsFinal) return "F";
+                if (RoundType != null && RoundType.IsFinal) return "F";
                 // Final is decided by IsFinal here, while the long names test RoundType Id 4.
-                var hasJs2 = Competition.Rounds.Any(r => r.RoundType.Id == 2);
+                var hasJs2 = Competition.Rounds.Any(r => r.RoundType != null && r.RoundType.Id == 2);
                 // If any round of the competition has type Id 2, every round after the first
                 // shifts down by one. Number 3 then gives "2", and Number 1 stays "1".
                 if (Number > 1 & hasJs2) return $"{Number - 1}";

@@ -38,8 +38,9 @@ namespace mobileControl
                 }
                 ListDevices.ItemsSource = devices;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Hand);
             }
         }
 

@@ -57,8 +57,13 @@ namespace mobileControl
                 {
                     int i = devices.IndexOf((Device) ListDevices.SelectedItem);
                     var removeDevices = new List<Device>();
+                    var freedDevices = new List<Device>();
                     foreach (Judge j in _judges)
                     {
+                        if (j.Device != null)
+                        {
+                            freedDevices.Add(j.Device);
+                        }
                         j.DeviceId = devices[i].Id;
                         j.Device = devices[i];
                         removeDevices.Add(devices[i]);
@@ -75,6 +80,10 @@ namespace mobileControl
                     foreach (Device rd in removeDevices)
                     {
                         devices.Remove(rd);
+                    }
+                    foreach (Device fd in freedDevices)
+                    {
+                        devices.Add(fd);
                     }
                 }
             }
@@ -96,6 +105,10 @@ namespace mobileControl
                 {
                     var judge = (Judge) ListJudges.SelectedItem;
                     var device = (Device) ListDevices.SelectedItem;
+                    if (judge.Device != null)
+                    {
+                        devices.Add(judge.Device);
+                    }
                     judge.DeviceId = device.Id;
                     judge.Device = device;
                     devices.Remove(device);

@@ -2,6 +2,7 @@ using com.obvevo.XD_Server;
 using mobileControl.Helper;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace MobileControlLib.EjudgeMessages
 {
@@ -20,7 +21,7 @@ namespace MobileControlLib.EjudgeMessages
                 var coords = mobileControl.Helper.TpsHelper.TPSSplitter(parts[i]);
                 if (coords.Length > 3)
                 {
-                    Coordinates.Add(new Tuple<double, double, double, double>(double.Parse(coords[0]), double.Parse(coords[1]), double.Parse(coords[2]), double.Parse(coords[3])));
+                    Coordinates.Add(new Tuple<double, double, double, double>(double.Parse(coords[0], CultureInfo.InvariantCulture), double.Parse(coords[1], CultureInfo.InvariantCulture), double.Parse(coords[2], CultureInfo.InvariantCulture), double.Parse(coords[3], CultureInfo.InvariantCulture)));
                 }
             }
         }

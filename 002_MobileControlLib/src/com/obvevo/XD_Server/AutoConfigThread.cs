@@ -162,10 +162,12 @@ namespace com.obvevo.XD_Server
 
         private void SendConfig(IPEndPoint remoteIPEndPoint, string device)
         {
-            var udpClient = new UdpClient();
-            var data = new UnicodeEncoding().GetBytes(string.Format("{0};{1}", device, httpPort));
-            remoteIPEndPoint.Port = 9095;
-            udpClient.Send(data, data.Length, remoteIPEndPoint);
+            using (var udpClient = new UdpClient())
+            {
+                var data = new UnicodeEncoding().GetBytes(string.Format("{0};{1}", device, httpPort));
+                remoteIPEndPoint.Port = 9095;
+                udpClient.Send(data, data.Length, remoteIPEndPoint);
+            }
 
             loggingAction(string.Format("Paket gesendet an: {0}: {1}", remoteIPEndPoint, device));
         }

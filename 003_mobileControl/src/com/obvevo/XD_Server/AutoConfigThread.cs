@@ -170,11 +170,12 @@ namespace com.obvevo.XD_Server
 
         private void SendConfig(IPEndPoint remoteIPEndPoint, string device, int httpPort)
         {
-            var client = new UdpClient();
-
-            byte[] sendbuf = new UnicodeEncoding().GetBytes(string.Format("{0};{1}", device, httpPort));
-            remoteIPEndPoint.Port = 9095;
-            client.Send(sendbuf, sendbuf.Length, remoteIPEndPoint);
+            using (var client = new UdpClient())
+            {
+                byte[] sendbuf = new UnicodeEncoding().GetBytes(string.Format("{0};{1}", device, httpPort));
+                remoteIPEndPoint.Port = 9095;
+                client.Send(sendbuf, sendbuf.Length, remoteIPEndPoint);
+            }
 
             loggingAction.Invoke(string.Format("Paket gesendet an: {0}: {1}", remoteIPEndPoint, device));
         }
