@@ -88,8 +88,8 @@ namespace DataModel.Models
             }
             // When every attribute passes, an empty list is stored, which HasErrors treats as no
             // error. Messages are formatted with an empty field name.
-            var errorMesages = from x in propertyInfo.GetCustomAttributes(true).OfType<ValidationAttribute>() where !x.IsValid(value) select x.FormatErrorMessage(string.Empty);
-            controlErrorMessage.Add(propertyInfo.Name, errorMesages.ToList());
+            var errorMessages = from x in propertyInfo.GetCustomAttributes(true).OfType<ValidationAttribute>() where !x.IsValid(value) select x.FormatErrorMessage(string.Empty);
+            controlErrorMessage.Add(propertyInfo.Name, errorMessages.ToList());
         }
 
         public virtual void RaisePropertyChanged<T>(Expression<Func<T>> propertyExpression)

@@ -21,7 +21,7 @@ namespace DataModel.Models
         private int? marksFrom;
         private string name;
         private int id;
-        private MarkNumberType marksTimesType;
+        private MarkNumberType marksNumberType;
         private int number;
         private int? marksTo;
         private int? drawingType;
@@ -83,7 +83,7 @@ namespace DataModel.Models
         }
 
         /// <summary>
-        ///     Gets or sets the type of the marks times.
+        ///     Gets or sets the type of the marks number.
         /// </summary>
         /// <value>
         ///     The type of the marks times.
@@ -92,13 +92,13 @@ namespace DataModel.Models
         {
             get
             {
-                return marksTimesType;
+                return marksNumberType;
             }
 
             set
             {
-                if (marksTimesType == value) return;
-                marksTimesType = value;
+                if (marksNumberType == value) return;
+                marksNumberType = value;
                 OnPropertyChanged("MarksNumberType");
             }
         }
@@ -626,10 +626,10 @@ namespace DataModel.Models
                 if (IsRedanceRound) return "R";
                 if (RoundType != null && RoundType.IsFinal) return "F";
                 // Final is decided by IsFinal here, while the long names test RoundType Id 4.
-                var hasJs2 = Competition.Rounds.Any(r => r.RoundType != null && r.RoundType.Id == 2);
+                var hasRedance = Competition.Rounds.Any(r => r.RoundType != null && r.RoundType.Id == 2);
                 // If any round of the competition has type Id 2, every round after the first
                 // shifts down by one. Number 3 then gives "2", and Number 1 stays "1".
-                if (Number > 1 & hasJs2) return $"{Number - 1}";
+                if (Number > 1 & hasRedance) return $"{Number - 1}";
 
                 return $"{Number}";
             }
