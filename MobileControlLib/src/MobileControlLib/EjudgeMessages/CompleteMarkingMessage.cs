@@ -14,7 +14,7 @@ namespace MobileControlLib.EjudgeMessages
         {
             Marks = new Dictionary<int, List<string>>();
 
-            var parts = mobileControl.Helper.TpsHelper.TPSSplitter(message.MsgData);
+            var parts = TpsHelper.TPSSplitter(message.MsgData);
             var numberOfSuits = Int32.Parse(parts[0]);
 
             for (int i = 0; i < numberOfSuits; i++)
@@ -22,7 +22,7 @@ namespace MobileControlLib.EjudgeMessages
                 var danceIndex = Int32.Parse(parts[i*2 + 1]);
                 var suitParts = new List<string>();
                 Marks.Add(danceIndex, suitParts);
-                string[] suite = mobileControl.Helper.TpsHelper.TPSSplitter(parts[i*2 + 2]);
+                string[] suite = TpsHelper.TPSSplitter(parts[i*2 + 2]);
                 suitParts.AddRange(suite);
             }
 

@@ -13,7 +13,7 @@ namespace MobileControlLib.EjudgeMessages
         public DeviceStateMessage(TMQeJSMsg message)
             : base(message)
         {
-            var parts = mobileControl.Helper.TpsHelper.TPSSplitter(message.MsgData);
+            var parts = TpsHelper.TPSSplitter(message.MsgData);
             // StateData explanation
             // [0] = battery charge level
             // [1] = main state code

@@ -13,7 +13,7 @@ namespace MobileControlLib.EjudgeMessages
         public MarkMessage(TMQeJSMsg message)
             : base(message)
         {
-            var parts = mobileControl.Helper.TpsHelper.TPSSplitter(message.MsgData);
+            var parts = TpsHelper.TPSSplitter(message.MsgData);
             Number = Int32.Parse(parts[0]);
             DanceIndex = Int32.Parse(parts[1]);
             Mark = parts[2];

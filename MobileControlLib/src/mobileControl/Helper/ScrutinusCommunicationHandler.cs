@@ -21,8 +21,7 @@ namespace mobileControl.Helper
         {
             _lockObj = new object();
             _outQueue = new MessageQueue(".\\private$\\TPS.eJudge.out");
-            var formatter = new XmlMessageFormatter(new Type[] { typeof(TMQeJSMsg) });
-            _outQueue.Formatter = formatter;
+            _outQueue.Formatter = new XmlMessageFormatter(new Type[] { typeof(TMQeJSMsg) });
         }
 
 
@@ -69,8 +68,7 @@ namespace mobileControl.Helper
 
         public static string GetMarksForJudge(Round round, Official judge)
         {
-            var result = "";
-            result = round.Qualifieds.Count.ToString();
+            var result = round.Qualifieds.Count.ToString();
             foreach (Qualified couple in round.Qualifieds.OrderBy(c => c.Participant.Number))
             {
                 result += ";" + couple.Participant.Number + ";\"";
@@ -124,11 +122,10 @@ namespace mobileControl.Helper
 
         public static string GetDataForJudge(Round round, EjudgeData eJudgeData)
         {
-            int Crossings = 0;
-            string data = "";
+            int crossings = 0;
 
-            data = string.Format("{0};{1};{2};{3};{4};{5};{6};{7};{8};{9};{10};{11};{12};{13}",
-                round.RoundType.IsFinal == true ? 2 : 1, // 1 = preliminaries, 2 = final
+            string data = string.Format("{0};{1};{2};{3};{4};{5};{6};{7};{8};{9};{10};{11};{12};{13}",
+                round.RoundType.IsFinal ? 2 : 1, // 1 = preliminaries, 2 = final
                 eJudgeData.Judge.DefaultLanguage,// User menu display language
                 eJudgeData.Flags,
                 round.Competition.Title,
@@ -141,7 +138,7 @@ namespace mobileControl.Helper
                 eJudgeData.Judge.Firstname,
                 eJudgeData.Judge.Lastname,
                 eJudgeData.Judge.Club,
-                Crossings);
+                crossings);
             data += ";" + round.DancesInRound.Count;
 
             var coupleList = new List<string>();
@@ -195,9 +192,9 @@ namespace mobileControl.Helper
             }
         }
 
-        public static void ClearDevice(string devicdeId, string eJudgeRoundId)
+        public static void ClearDevice(string deviceId, string eJudgeRoundId)
         {
-            Instance.SendMessage(devicdeId, 122, eJudgeRoundId, "");
+            Instance.SendMessage(deviceId, 122, eJudgeRoundId, "");
         }
 
         public static void SendStart(Round round)
@@ -281,18 +278,18 @@ namespace mobileControl.Helper
             }
         }
 
-        void SendMessage(string receiver, int TargetId, string DoCmd, string MsgData)
+        void SendMessage(string receiver, int targetId, string doCmd, string msgData)
         {
             var message = new TMQeJSMsg
             {
                 TimeStamp = DateTime.Now,
-                DoCmd = DoCmd,
-                MsgData = MsgData,
+                DoCmd = doCmd,
+                MsgData = msgData,
                 Receiver = receiver,
                 ReceiverIP = "",
                 ResponseId = 0,
                 Sender = "mTPS",
-                TargetId = TargetId
+                TargetId = targetId
             };
 
             try

@@ -22,15 +22,15 @@ namespace com.obvevo.XD_Server
         private readonly int httpPort = 8100;
         private readonly string _autoconfigfile;
 
-        public AutoConfigThread(int localPort, int httpPort, string configFile, int firstDevice, string accessPoints, string dataPath, Action<string, IPAddress> OnLoginAction, Action<string> LoggingAction)
+        public AutoConfigThread(int localPort, int httpPort, string configFile, int firstDevice, string accessPoints, string dataPath, Action<string, IPAddress> onLoginAction, Action<string> loggingAction)
         {
             _localPort = localPort;
             this.httpPort = httpPort;
             _autoconfigfile = configFile;
             _firstDevice = firstDevice;
             this.dataPath = dataPath;
-            this.onLoginAction = OnLoginAction;
-            this.loggingAction = LoggingAction;
+            this.onLoginAction = onLoginAction;
+            this.loggingAction = loggingAction;
 
             foreach (string ap in accessPoints.Split(','))
             {
@@ -152,11 +152,11 @@ namespace com.obvevo.XD_Server
             }
         }
 
-        private void OnDeviceLogon(string deviceName, IPAddress ipAddeAddress)
+        private void OnDeviceLogon(string deviceName, IPAddress ipAddress)
         {
             if (onLoginAction != null)
             {
-                onLoginAction(deviceName, ipAddeAddress);
+                onLoginAction(deviceName, ipAddress);
             }
         }
 
