@@ -15,7 +15,7 @@ namespace mobileControl
         private readonly Model.Competition _competition;
         private readonly bool _modeAdd;
 
-        public AddMoveCouple(Model.Competition competition, bool AddCouple)
+        public AddMoveCouple(Model.Competition competition, bool addCouple)
         {
             InitializeComponent();
             _competition = competition;
@@ -25,7 +25,7 @@ namespace mobileControl
             ListDance.SelectedValuePath = "SortOrder";
 
 
-            if (AddCouple)
+            if (addCouple)
             {
                 _modeAdd = true;
                 Title = "Add a Couple";

@@ -65,7 +65,7 @@ namespace mobileControl
             }
             else
             {
-                CommunicationHandler.MoveJudge(_judge.DeviceId, _competition.Id, (System.Int32) ListDance.SelectedValue, 1);
+                CommunicationHandler.MoveJudge(_judge.DeviceId, _competition.Id, (int)ListDance.SelectedValue, 1);
             }
 
             Close();

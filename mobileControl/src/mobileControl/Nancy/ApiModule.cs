@@ -30,7 +30,7 @@ namespace mobileControl.Nancy
             };
         }
 
-        public Response GetJsonReponse(object obj)
+        public Response GetJsonResponse(object obj)
         {
             var jsonResult = General.JsonHelper.SerializeObject(obj, null);
             var jsonBytes = Encoding.UTF8.GetBytes(jsonResult);

@@ -34,14 +34,14 @@ namespace com.obvevo.XD_Server
             int firstDevice,
             string accessPoints,
             string dataPath,
-            Action<string, IPAddress> OnLoginAction,
-            Action<string> LoggingAction)
+            Action<string, IPAddress> onLoginAction,
+            Action<string> loggingAction)
         {
             _localPort = localPort;
             _autoconfigfile = configFile;
             _firstDevice = firstDevice;
-            onLoginAction = OnLoginAction;
-            loggingAction = LoggingAction;
+            this.onLoginAction = onLoginAction;
+            this.loggingAction = loggingAction;
 
             foreach (var ap in accessPoints.Split(new[] {','}))
             {
@@ -160,11 +160,11 @@ namespace com.obvevo.XD_Server
             }
         }
 
-        private void OnDeviceLogon(string deviceName, IPAddress ipAddeAddress)
+        private void OnDeviceLogon(string deviceName, IPAddress ipAddress)
         {
             if (onLoginAction != null)
             {
-                onLoginAction.Invoke(deviceName, ipAddeAddress);
+                onLoginAction.Invoke(deviceName, ipAddress);
             }
         }
 
